@@ -1,0 +1,65 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Camera spot for the rear bumper close-up; a tap or click outside UI restores the orbit view with
+/// this part's preset angle and zoom.
+/// </summary>
+public class RearBumperCameraPos : CameraPos
+{
+    [Header("CameraOffset")]
+    public Vector3 centerCameraPosRotation;
+    public Vector3 mainCameraOffset;
+
+    void Start()
+    {
+        if (Static.deviceType == DeviceType.PC)
+            StartCoroutine(BackToCenterCamerPosForPC());
+        else
+            StartCoroutine(BackToCenterCamerPosForAndroid());
+    }
+
+    IEnumerator BackToCenterCamerPosForPC()
+    {
+        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
+        while (true)
+        {
+            if (Static.cameraType == TypeOfCamera.RearBumper && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+            {
+                Static.cameraType = TypeOfCamera.Center;
+                // The transform and degree fields must stay in step, because the orbit code builds
+                // its angle from the degrees.
+                Scripts.centerCameraPos.centerCameraPosTransform.localEulerAngles = centerCameraPosRotation;
+                Scripts.centerCameraPos.degreeX = centerCameraPosRotation.x;
+                Scripts.centerCameraPos.degreeY = centerCameraPosRotation.y;
+                // Set before SetCurrentPos so the return move uses this zoom.
+                Scripts.mainCamera.offset = mainCameraOffset;
+                Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
+            }
+            yield return waitFor30Frame;
+        }
+    }
+
+    IEnumerator BackToCenterCamerPosForAndroid()
+    {
+        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
+        while (true)
+        {
+            if (Static.cameraType == TypeOfCamera.RearBumper && Input.GetMouseButtonDown(0))
+            {
+                // Touch 0 is read, so this assumes a touch exists on the mouse-down event.
+                if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                {
+                    Static.cameraType = TypeOfCamera.Center;
+                    Scripts.centerCameraPos.centerCameraPosTransform.localEulerAngles = centerCameraPosRotation;
+                    Scripts.centerCameraPos.degreeX = centerCameraPosRotation.x;
+                    Scripts.centerCameraPos.degreeY = centerCameraPosRotation.y;
+                    Scripts.mainCamera.offset = mainCameraOffset;
+                    Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
+                }
+            }
+            yield return waitFor30Frame;
+        }
+    }
+}
