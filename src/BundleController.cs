@@ -15,7 +15,7 @@ public class BundleController : MonoBehaviour
 
     private void Start()
     {
-        serverPath = "ftp://tuning-files.example/HDD1/Tuning";
+        serverPath = System.Environment.GetEnvironmentVariable("BUNDLE_SERVER_PATH") ?? "ftp://tuning-files.example/HDD1/Tuning";
         if (Static.deviceType == TypeOfDevice.PC)
         {
             localPath = "Assets/Unity/Bundle";

@@ -29,7 +29,7 @@ public class CenterCameraPos : CameraPos
 
     void Start()
     {
-        if (Static.deviceType == DeviceType.PC)
+        if (Static.deviceType == TypeOfDevice.PC)
             StartCoroutine(RotateMainPosForPC());
         else
         {

@@ -14,7 +14,7 @@ public class FrontBumperCameraPos : CameraPos
 
     void Start()
     {
-        if (Static.deviceType == DeviceType.PC)
+        if (Static.deviceType == TypeOfDevice.PC)
             StartCoroutine(BackToCenterCamerPosForPC());
         else
             StartCoroutine(BackToCenterCamerPosForAndroid());

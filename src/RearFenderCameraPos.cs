@@ -10,7 +10,7 @@ public class RearFenderCameraPos : CameraPos
 {
     void Start()
     {
-        if (Static.deviceType == DeviceType.PC)
+        if (Static.deviceType == TypeOfDevice.PC)
             StartCoroutine(BackToCenterCamerPosForPC());
         else
             StartCoroutine(BackToCenterCamerPosForAndroid());

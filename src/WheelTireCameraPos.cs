@@ -14,7 +14,7 @@ public class WheelTireCameraPos : CameraPos
 
     void Start()
     {
-        if (Static.deviceType == DeviceType.PC)
+        if (Static.deviceType == TypeOfDevice.PC)
             StartCoroutine(BackToCenterCamerPosForPC());
         else
             StartCoroutine(BackToCenterCamerPosForAndroid());
