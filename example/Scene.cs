@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,25 +17,23 @@ public class Scene
 
     public Component Get(string className) => components.TryGetValue(className, out Component c) ? c : null;
 
-    public GameObject Find(string name) => Find(roots.ConvertAll(root => root.transform), name);
+    // The first object of that name, depth first.
+    public GameObject Find(string name) => roots.Select(root => Find(root.transform, name)).FirstOrDefault(found => found != null);
 
-    static GameObject Find(List<Transform> transforms, string name)
+    static GameObject Find(Transform t, string name)
     {
-        foreach (Transform t in transforms)
-        {
-            List<Transform> children = new List<Transform>();
-            for (int i = 0; i < t.childCount; i++)
-                children.Add(t.GetChild(i));
-            GameObject found = t.gameObject.name == name ? t.gameObject : Find(children, name);
-            if (found != null)
+        if (t.gameObject.name == name)
+            return t.gameObject;
+        for (int i = 0; i < t.childCount; i++)
+            if (Find(t.GetChild(i), name) is GameObject found)
                 return found;
-        }
         return null;
     }
 
-    GameObject Make(string name, Transform parent, bool active = true)
+    // UI objects (below the canvas) get a RectTransform.
+    GameObject Make(string name, Transform parent, bool active = true, bool ui = false)
     {
-        GameObject go = parent == null ? new GameObject(name) : new GameObject(name, typeof(RectTransform));
+        GameObject go = ui || parent is RectTransform ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
         if (parent == null)
             roots.Add(go);
         else
@@ -74,7 +73,7 @@ public class Scene
         (new Vector3(1.5f, 0.2f, 1.4f), 270f, new Vector3(0f, 90f, 0f), new Vector3(0f, 0f, 2f)),   // Suspension
     };
 
-    public static readonly string[][] brands =
+    static readonly string[][] brands =
     {
         new[] { "Hyundai", "Avante", "Sonata" },
         new[] { "Kia", "K5" },
@@ -84,7 +83,7 @@ public class Scene
     {
         Sprite up = new Sprite { name = "UpArrow" }, down = new Sprite { name = "DownArrow" };
 
-        // Camera spots, in TypeOfCamera order; Center is the orbit pivot with its spot behind it.
+        // Camera spots, in TypeOfCamera order; Center is the orbit pivot, its spot 6 away looking at it.
         Transform spots = Make("CameraPos", null).transform;
         Type[] spotTypes =
         {
@@ -94,7 +93,7 @@ public class Scene
         };
         for (int i = 0; i < spotTypes.Length; i++)
         {
-            GameObject go = Make(((TypeOfCamera)i).ToString(), spots);
+            GameObject go = Make(spotTypes[i].Name, spots);
             CameraPos spot = (CameraPos)Add(go, spotTypes[i]);
             spot.selectedCameraPosTransform = Make("Pos", go.transform).transform;
             spot.selectedCameraPosTransform.localPosition = partSpots[i].spot;
@@ -102,7 +101,7 @@ public class Scene
             spotTypes[i].GetField("centerCameraPosRotation")?.SetValue(spot, partSpots[i].angle);
             spotTypes[i].GetField("mainCameraOffset")?.SetValue(spot, partSpots[i].offset);
         }
-        GameObject centerObject = Make("Center", spots);
+        GameObject centerObject = Make("CenterCameraPos", spots);
         centerObject.transform.localPosition = new Vector3(0f, 0.6f, 0f);
         CenterCameraPos center = Add<CenterCameraPos>(centerObject);
         center.centerCameraPosTransform = centerObject.transform;
@@ -127,7 +126,7 @@ public class Scene
         for (int i = 0; i < slots.Length; i++)
             slots[i] = Make(i < 11 ? ((TypeOfPart)i).ToString() : "Body", car).transform;
 
-        Transform canvas = Make("Canvas", null).transform;
+        Transform canvas = Make("Canvas", null, ui: true).transform;
 
         // Menu
         GameObject menuObject = Make("MenuTab", canvas);
@@ -160,7 +159,7 @@ public class Scene
         bar.downArrowSprite = down;
         bar.upDownButtonImage = Add<Image>(Make("UpDownButton", barObject.transform));
         bar.upDownButtonImage.sprite = up;
-        bar.mainBarScrollRect = Add<ScrollRect>(Make("ScrollView", barObject.transform));
+        bar.mainBarScrollRect = Add<ScrollRect>(Make("MainBarScrollView", barObject.transform));
         bar.mainPartContent = Make("MainPartContent", bar.mainBarScrollRect.transform);
         bar.mainBarScrollRect.content = (RectTransform)bar.mainPartContent.transform;
         bar.partDetailUI = Make("PartDetailUI", barObject.transform, false);
@@ -197,7 +196,7 @@ public class Scene
         select.leftRightButtonImage = Add<Image>(Make("LeftRightButton", select.explorer.transform));
         select.leftRightButtonImage.sprite = down;
         select.contentNameText = AddText("ContentName", select.explorer.transform);
-        select.explorerScrollRect = Add<ScrollRect>(Make("ScrollView", select.explorer.transform));
+        select.explorerScrollRect = Add<ScrollRect>(Make("ExplorerScrollView", select.explorer.transform));
         select.contentTransform = Make("Content", select.explorerScrollRect.transform).transform;
         select.explorerScrollRect.content = (RectTransform)select.contentTransform;
         foreach (string[] brand in brands)

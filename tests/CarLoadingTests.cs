@@ -79,7 +79,7 @@ public class CarLoadingTests : IDisposable
         Directory.Delete(directory, true);
     }
 
-    Transform Slot(string name) => shell.scene.Find("Car").transform.Find(name);
+    Transform Slot(string name) => shell.scene.Find(name).transform;
 
     void Pick(string car)
     {

@@ -79,10 +79,10 @@ public class JobTests
         Assert.Equal("본넷", Find("PartName").GetComponent<Text>().text);
         Assert.True(Find("BonnetList").activeSelf && Find("BonnetPanel").activeSelf && Find("PartDetailUI").activeSelf);
         Assert.False(Find("MainPartContent").activeSelf || Find("GrillList").activeSelf);
-        Assert.Same(Find("BonnetList").transform, Find("ScrollView").GetComponent<ScrollRect>().content);
+        Assert.Same(Find("BonnetList").transform, Find("MainBarScrollView").GetComponent<ScrollRect>().content);
         Assert.Equal(TypeOfCamera.Bonnet, Static.cameraType);
         Assert.Equal(Vector3.zero, shell.scene.Get<MainCamera>().offset);
-        Near(Find("Bonnet").transform.GetChild(0).position, Camera.position);
+        Near(Find("BonnetCameraPos").transform.GetChild(0).position, Camera.position);
     }
 
     [Fact]
