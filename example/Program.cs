@@ -43,6 +43,8 @@ public class Shell
         if (words.Length == 0)
             return "";
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
+        if (words[0] == "mouse" || words[0] == "touch")
+            EventSystem.current.pointerOverUI = words.Contains("ui");
         switch (words[0])
         {
             case "slide":
@@ -51,11 +53,9 @@ public class Shell
                 menu.OnValueChangedCameraSensitivity();
                 return "";
             case "mouse":
-                EventSystem.current.pointerOverUI = words.Contains("ui");
                 Input.SetMouse(new Vector3(Number(1), Number(2), 0f), words.Contains("down") || (Input.GetMouseButton(0) && !words.Contains("up")));
                 return "";
             case "touch":
-                EventSystem.current.pointerOverUI = words.Contains("ui");
                 int numbers = words.Count(word => word != "ui") - 1;
                 Input.SetTouches(Enumerable.Range(0, numbers / 2).Select(i => new Vector2(Number(2 * i + 1), Number(2 * i + 2))).ToArray());
                 return "";

@@ -10,10 +10,10 @@ public class JobTests
 {
     Shell shell;
 
-    Shell Start(bool pc = false, int width = 1920, int height = 1080)
+    void Start(bool pc = false, int width = 1920, int height = 1080)
     {
         Static.cameraType = TypeOfCamera.Center;
-        return shell = Shell.Start(pc, width, height);
+        shell = Shell.Start(pc, width, height);
     }
 
     void Run(params string[] lines)
@@ -26,7 +26,9 @@ public class JobTests
 
     CenterCameraPos Center => shell.scene.Get<CenterCameraPos>();
 
-    Transform Camera => shell.scene.Get<MainCamera>().mainCamera;
+    MainCamera Main => shell.scene.Get<MainCamera>();
+
+    Transform Camera => Main.mainCamera;
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, $"{expected} != {actual}");
 
@@ -47,7 +49,7 @@ public class JobTests
         Rect rect = Find("Main Camera").GetComponent<UnityEngine.Camera>().rect;
         Near(0.1f, 0f, rect);
         Assert.Equal(30, Application.targetFrameRate);
-        Assert.Same(shell.scene.Get<MainCamera>(), Scripts.mainCamera);
+        Assert.Same(Main, Scripts.mainCamera);
         Run("wait 0.1");
         Near(Center.selectedCameraPosTransform.position, Camera.position);
 
@@ -74,14 +76,14 @@ public class JobTests
     public void PartButtonShowsThePartAndFliesTheCameraThereWithTheZoomCleared()
     {
         Start();
-        shell.scene.Get<MainCamera>().offset = new Vector3(0f, 0f, 3f);
+        Main.offset = new Vector3(0f, 0f, 3f);
         Run("MainBar.OnClickPartButton 3", "wait 2");
         Assert.Equal("본넷", Find("PartName").GetComponent<Text>().text);
         Assert.True(Find("BonnetList").activeSelf && Find("BonnetPanel").activeSelf && Find("PartDetailUI").activeSelf);
         Assert.False(Find("MainPartContent").activeSelf || Find("GrillList").activeSelf);
         Assert.Same(Find("BonnetList").transform, Find("MainBarScrollView").GetComponent<ScrollRect>().content);
         Assert.Equal(TypeOfCamera.Bonnet, Static.cameraType);
-        Assert.Equal(Vector3.zero, shell.scene.Get<MainCamera>().offset);
+        Assert.Equal(Vector3.zero, Main.offset);
         Near(Find("BonnetCameraPos").transform.GetChild(0).position, Camera.position);
     }
 
@@ -116,7 +118,7 @@ public class JobTests
         Assert.Equal(TypeOfCamera.Center, Static.cameraType);
         Assert.Equal((-30f, 0f), (Center.degreeX, Center.degreeY));
         Near(new Vector3(330f, 0f, 0f), Center.centerCameraPosTransform.eulerAngles);
-        Assert.Equal(new Vector3(0f, 0f, 1f), shell.scene.Get<MainCamera>().offset);
+        Assert.Equal(new Vector3(0f, 0f, 1f), Main.offset);
         Near(Center.selectedCameraPosTransform.TransformPoint(new Vector3(0f, 0f, 1f)), Camera.position);
     }
 
@@ -138,10 +140,10 @@ public class JobTests
         Run("MainBar.OnClickPartButton 5", "mouse 0 0 down", "mouse 0 0 up");
         Assert.Equal(TypeOfCamera.Center, Static.cameraType);
         Assert.Equal((0f, 10f), (Center.degreeX, Center.degreeY));
-        Assert.Equal(Vector3.zero, shell.scene.Get<MainCamera>().offset);
+        Assert.Equal(Vector3.zero, Main.offset);
         Run("MainBar.OnClickPartButton 7", "mouse 0 0 down", "mouse 0 0 up");
         Assert.Equal((-5f, 90f), (Center.degreeX, Center.degreeY));
-        Assert.Equal(new Vector3(0f, 0f, 2.5f), shell.scene.Get<MainCamera>().offset);
+        Assert.Equal(new Vector3(0f, 0f, 2.5f), Main.offset);
     }
 
     [Fact]
@@ -174,10 +176,10 @@ public class JobTests
         Run("touch 100 100", "touch 150 100", "touch");
         Assert.Equal(10f, Center.degreeY, 3);
         Run("touch 900 500 1000 500", "touch 500 500 1400 500");
-        Assert.Equal(2.5f, shell.scene.Get<MainCamera>().offset.z, 3);
+        Assert.Equal(2.5f, Main.offset.z, 3);
         Assert.Equal(10f, Center.degreeY, 3);
         Run("touch 0 500 1900 500");
-        Assert.Equal(4f, shell.scene.Get<MainCamera>().offset.z);
+        Assert.Equal(4f, Main.offset.z);
     }
 
     [Fact]
