@@ -21,12 +21,10 @@ public class BonnetCameraPos : CameraPos
     }
 
     /// <summary>
-    /// Polls every 0.03 s rather than every frame, so a press that starts and ends between two
-    /// polls can be missed.
+    /// Checks every frame, since a press is seen in one frame only.
     /// </summary>
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             // Clicks that land on UI are ignored so buttons that pick a part do not also send the
@@ -45,13 +43,12 @@ public class BonnetCameraPos : CameraPos
                 Scripts.mainCamera.offset = mainCameraOffset;
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Bonnet && Input.GetMouseButtonDown(0))
@@ -68,7 +65,7 @@ public class BonnetCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -22,7 +22,6 @@ public class BrakeCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             // Acts only while the camera type is Brake, so the other part spots polling the same
@@ -38,13 +37,12 @@ public class BrakeCameraPos : CameraPos
                 Scripts.mainCamera.offset = mainCameraOffset;
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Brake && Input.GetMouseButtonDown(0))
@@ -61,7 +59,7 @@ public class BrakeCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -34,8 +34,10 @@ public class BundleController : MonoBehaviour
             {
                 Directory.CreateDirectory(localPath + "/" + bundlePath);
             }
-            UnityWebRequest request = UnityWebRequest.Get(serverPath + "/" + bundlePath + "/" + bundleName);
+            using UnityWebRequest request = UnityWebRequest.Get(serverPath + "/" + bundlePath + "/" + bundleName);
             yield return request.SendWebRequest();
+            if (request.result != UnityWebRequest.Result.Success)
+                yield break;
             File.WriteAllBytes(localPath + "/" + bundlePath + "/" + bundleName, request.downloadHandler.data);
         }
         AssetBundle bundle = AssetBundle.LoadFromFile(localPath + "/" + bundlePath + "/" + bundleName);

@@ -40,7 +40,6 @@ public class CenterCameraPos : CameraPos
 
     IEnumerator RotateMainPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Input.GetMouseButtonDown(0))
@@ -64,13 +63,12 @@ public class CenterCameraPos : CameraPos
                 // Resets the baseline so the next poll adds only new movement.
                 preMousePos = Input.mousePosition;
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator RotateMainPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Input.GetMouseButtonDown(0))
@@ -96,13 +94,12 @@ public class CenterCameraPos : CameraPos
                 if (Input.touchCount > 0)
                     preMousePos = Input.GetTouch(0).position;
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator PinchZoom()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Center)
@@ -123,7 +120,7 @@ public class CenterCameraPos : CameraPos
                     Scripts.mainCamera.offset = new Vector3(0f, 0f, Mathf.Clamp(Scripts.mainCamera.offset.z + offset, minZoom, maxZoom));
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -19,11 +19,11 @@ public class DBController : MonoBehaviour
     public BundleInfo GetCarBundleInfo(string carInfo)
     {
         BundleInfo bundleInfo = new BundleInfo();
-        SqliteConnection connection = new SqliteConnection(dbPath);
+        using SqliteConnection connection = new SqliteConnection(dbPath);
         connection.Open();
-        SqliteCommand command = new SqliteCommand("SELECT * FROM CarBundleInfo WHERE CarName=@carName", connection);
+        using SqliteCommand command = new SqliteCommand("SELECT * FROM CarBundleInfo WHERE CarName=@carName", connection);
         command.Parameters.AddWithValue("@carName", carInfo);
-        SqliteDataReader reader = command.ExecuteReader();
+        using SqliteDataReader reader = command.ExecuteReader();
         while (reader.Read())
         {
             bundleInfo.bundlePath = (string)reader["bundlePath"];
@@ -37,11 +37,11 @@ public class DBController : MonoBehaviour
     public string[] GetSelectedPartsName(string carInfo)
     {
         string[] selectedParts = new string[Enum.GetValues(typeof(TypeOfPart)).Length];
-        SqliteConnection connection = new SqliteConnection(dbPath);
+        using SqliteConnection connection = new SqliteConnection(dbPath);
         connection.Open();
-        SqliteCommand command = new SqliteCommand("SELECT * FROM SelectedParts WHERE CarName=@carName", connection);
+        using SqliteCommand command = new SqliteCommand("SELECT * FROM SelectedParts WHERE CarName=@carName", connection);
         command.Parameters.AddWithValue("@carName", carInfo);
-        SqliteDataReader reader = command.ExecuteReader();
+        using SqliteDataReader reader = command.ExecuteReader();
         while (reader.Read())
         {
             for (int i = 0; i < Enum.GetValues(typeof(TypeOfPart)).Length; i++)
@@ -64,11 +64,11 @@ public class DBController : MonoBehaviour
     public PartsTransform GetPartsTransform(string carInfo)
     {
         PartsTransform partsTransform = new PartsTransform();
-        SqliteConnection connection = new SqliteConnection(dbPath);
+        using SqliteConnection connection = new SqliteConnection(dbPath);
         connection.Open();
-        SqliteCommand command = new SqliteCommand("SELECT * FROM PartsTransform WHERE CarName=@carName", connection);
+        using SqliteCommand command = new SqliteCommand("SELECT * FROM PartsTransform WHERE CarName=@carName", connection);
         command.Parameters.AddWithValue("@carName", carInfo);
-        SqliteDataReader reader = command.ExecuteReader();
+        using SqliteDataReader reader = command.ExecuteReader();
         while (reader.Read())
         {
             partsTransform.WheelTire1.X = (float)reader["WheelTire1_Position_X"];

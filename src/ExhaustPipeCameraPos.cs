@@ -22,7 +22,6 @@ public class ExhaustPipeCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             // Both the camera type and the UI check must pass, so a click on a part button is not
@@ -38,13 +37,12 @@ public class ExhaustPipeCameraPos : CameraPos
                 Scripts.mainCamera.offset = mainCameraOffset;
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.ExhaustPipe && Input.GetMouseButtonDown(0))
@@ -61,7 +59,7 @@ public class ExhaustPipeCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -18,7 +18,6 @@ public class FrontFenderCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.FrontFender && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
@@ -28,13 +27,12 @@ public class FrontFenderCameraPos : CameraPos
                 // last set.
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.FrontFender && Input.GetMouseButtonDown(0))
@@ -46,7 +44,7 @@ public class FrontFenderCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

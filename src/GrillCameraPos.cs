@@ -22,7 +22,6 @@ public class GrillCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Grill && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
@@ -36,13 +35,12 @@ public class GrillCameraPos : CameraPos
                 Scripts.mainCamera.offset = mainCameraOffset;
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Grill && Input.GetMouseButtonDown(0))
@@ -58,7 +56,7 @@ public class GrillCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

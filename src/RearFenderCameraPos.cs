@@ -18,7 +18,6 @@ public class RearFenderCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.RearFender && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
@@ -27,13 +26,12 @@ public class RearFenderCameraPos : CameraPos
                 // The offset is not reset, so whatever offset was last set stays in place.
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.RearFender && Input.GetMouseButtonDown(0))
@@ -45,7 +43,7 @@ public class RearFenderCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -22,7 +22,6 @@ public class SuspensionCameraPos : CameraPos
 
     IEnumerator BackToCenterCamerPosForPC()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Suspension && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
@@ -37,13 +36,12 @@ public class SuspensionCameraPos : CameraPos
                 Scripts.mainCamera.offset = mainCameraOffset;
                 Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 
     IEnumerator BackToCenterCamerPosForAndroid()
     {
-        WaitForSeconds waitFor30Frame = new WaitForSeconds(0.03f);
         while (true)
         {
             if (Static.cameraType == TypeOfCamera.Suspension && Input.GetMouseButtonDown(0))
@@ -59,7 +57,7 @@ public class SuspensionCameraPos : CameraPos
                     Scripts.mainCamera.SetCurrentPos(Scripts.centerCameraPos.selectedCameraPosTransform);
                 }
             }
-            yield return waitFor30Frame;
+            yield return null;
         }
     }
 }

@@ -125,4 +125,17 @@ public class CarLoadingTests : IDisposable
         Assert.Equal(2, Slot("Body").childCount);
         Assert.Equal(8, Slot("WheelTire").childCount);
     }
+
+    [Fact]
+    public void FailedDownloadIsNotCachedAndIsFetchedOnTheNextClick()
+    {
+        string served = Path.Combine(directory, "ftp/Hyundai/avante");
+        File.Move(served, served + ".away");
+        Pick("Avante");
+        Assert.Equal(0, Slot("Body").childCount);
+        Assert.False(File.Exists(Path.Combine(directory, "cache/Unity/Bundle/Hyundai/avante")));
+        File.Move(served + ".away", served);
+        Pick("Avante");
+        Assert.Equal("avante", Slot("Body").GetChild(0).gameObject.name);
+    }
 }

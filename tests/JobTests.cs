@@ -147,6 +147,20 @@ public class JobTests
     }
 
     [Fact]
+    public void OneFramePressesAreSeenAtSixtyFramesASecond()
+    {
+        Start(pc: true);
+        Application.targetFrameRate = 60;
+        // Presses on frames of both parities: leaving a close-up, then starting a drag in place.
+        Run("MainBar.OnClickPartButton 0", "wait 0.01", "mouse 500 500 down", "mouse 500 500 up");
+        Assert.Equal(TypeOfCamera.Center, Static.cameraType);
+        Run("MainBar.OnClickPartButton 0", "mouse 500 500 down", "mouse 500 500 up");
+        Assert.Equal(TypeOfCamera.Center, Static.cameraType);
+        Run("mouse 100 100 down", "mouse 100 100", "mouse 100 100 up", "mouse 300 300 down", "mouse 300 300", "mouse 300 300 up");
+        Assert.Equal((-10f, 0f), (Center.degreeX, Center.degreeY));
+    }
+
+    [Fact]
     public void MouseDragTurnsThePivotWithPitchClampedAndYawWithin360()
     {
         Start(pc: true);
