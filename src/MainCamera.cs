@@ -28,18 +28,18 @@ public class MainCamera : MonoBehaviour
         Camera cam = mainCamera.GetComponent<Camera>();
         if ((float)Static.setWidth / Static.setHeight < (float)Static.screenWidth / Static.screenHeight)
         {
-            Screen.SetResolution(Static.setWidth, (int)(((float)Static.screenHeight / (float)Static.screenWidth) * Static.setWidth), true);
+            Screen.SetResolution(Static.setWidth, (int)(((float)Static.screenHeight / Static.screenWidth) * Static.setWidth), true);
             float scalewidth = ((float)Static.setWidth / Static.setHeight) / ((float)Static.screenWidth / Static.screenHeight);
             cam.rect = new Rect((1f - scalewidth) / 2f, 0f, scalewidth, 1f);
         }
         else
         {
-            Screen.SetResolution(Static.setWidth, (int)(((float)Static.screenHeight / (float)Static.screenWidth) * Static.setWidth), true);
+            Screen.SetResolution(Static.setWidth, (int)(((float)Static.screenHeight / Static.screenWidth) * Static.setWidth), true);
             float scaleheight = ((float)Static.screenWidth / Static.screenHeight) / ((float)Static.setWidth / Static.setHeight);
             cam.rect = new Rect(0f, (1f - scaleheight) / 2f, 1f, scaleheight);
         }
         Static.cameraRect = cam.rect;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     private void Start()
@@ -68,7 +68,7 @@ public class MainCamera : MonoBehaviour
                         (Quaternion.Angle(mainCamera.rotation, currentPos.rotation) > 0.01f))
         {
             mainCamera.position += (currentPos.TransformPoint(offset) - mainCamera.position) * 0.03f * 15f;
-            mainCamera.rotation = Quaternion.Slerp(mainCamera.rotation, currentPos.rotation, 0.59999996f);
+            mainCamera.rotation = Quaternion.Slerp(mainCamera.rotation, currentPos.rotation, 0.03f * 20f);
             yield return waitFor30Frame;
         }
         traceCurrentPos = StartCoroutine(TraceCurrentPos());
