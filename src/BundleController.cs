@@ -47,7 +47,7 @@ public class BundleController : MonoBehaviour
             var tmp = Instantiate(obj).GetComponent<Transform>();
             tmp.gameObject.name = bundleName;
             tmp.position = pos;
-            tmp.eulerAngles = new Vector3(rot.x, rot.y, rot.z);
+            tmp.eulerAngles = rot;
             tmp.SetParent(parent);
         }
         bundle.Unload(false);

@@ -149,7 +149,7 @@ public class CarSelectTab : MonoBehaviour
         string[] selectedPartsName = Scripts.dbController.GetSelectedPartsName(carInfo);
         PartsTransform partsTransform = Scripts.dbController.GetPartsTransform(carInfo);
         StartCoroutine(Scripts.bundleController.DownloadAndLoadBundle(bundleInfo.bundlePath, bundleInfo.bundleName, Vector3.zero, Vector3.zero, carPartsTransform[11]));
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < selectedPartsName.Length; i++)
         {
             if (selectedPartsName[i] != null)
             {
