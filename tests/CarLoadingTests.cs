@@ -8,8 +8,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 12: each test has its own copy of the database, the served folder and the cache in a
-/// temporary directory, and its own bundle server (Debian's pyftpdlib) on a free port.
+/// The car button: each test has its own copy of the database, the served folder and the cache
+/// in a temporary directory, and its own bundle server (Debian's pyftpdlib) on a free port.
 /// </summary>
 public class CarLoadingTests : IDisposable
 {

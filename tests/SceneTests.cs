@@ -5,8 +5,8 @@ using Xunit;
 // The scripts share static state (Scripts, Static, input, time), so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Jobs 1 to 11, through the scene that the example builds and its commands.</summary>
-public class JobTests
+/// <summary>The viewer, through the scene that the example builds and its commands.</summary>
+public class SceneTests
 {
     Shell shell;
 
